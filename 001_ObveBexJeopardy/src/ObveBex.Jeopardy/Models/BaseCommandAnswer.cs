@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace ObveBex.Jeopardy.Models
+{
+    public abstract class BaseCommandAnswer
+    {
+        [JsonProperty("answer")]
+        public object Data { get; set; }
+    }
+}

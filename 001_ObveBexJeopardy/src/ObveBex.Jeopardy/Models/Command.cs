@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace ObveBex.Jeopardy.Models
+{
+    public class Command
+    {
+        public int id { get; set; }
+        public string method { get; set; }
+        public string resource { get; set; }
+        public object body { get; set; }
+        public List<CommandFilter> filter { get; set; }
+        public object answer { get; set; }
+        public string created_time { get; set; }
+    }
+}

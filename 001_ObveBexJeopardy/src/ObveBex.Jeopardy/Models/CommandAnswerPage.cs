@@ -1,0 +1,6 @@
+namespace ObveBex.Jeopardy.Models
+{
+    public class CommandAnswerPage : BaseCommandAnswer
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ObveBex.Jeopardy.Models
+{
+    public class ErrorAnswerWrapper
+    {
+        public ErrorAnswer Error { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using ObveBex.Mappers;
+
+namespace ObveBex.ResourceModels
+{
+    class WayOfDelivery : IResourceModel
+    {
+        public int AdkDatabaseId => 14;           
+        public IEnumerable<ResourceField> Fields { get; } = new List<ResourceField> {
+            new StringFieldModel("code",0, FieldPermission.RW),
+            new StringFieldModel("text",1, FieldPermission.RW),
+            new DateFieldModel("timestamp", 2, FieldPermission.R)
+        };
+    }
+}

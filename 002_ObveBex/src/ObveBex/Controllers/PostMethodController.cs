@@ -1,0 +1,52 @@
+using AdkNet4Wrapper;
+using ObveBex_Configuration.Utils;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using ObveBex.Communication_Visma;
+using ObveBex.Jeopardy.Repositories;
+using ObveBex.Jeopardy.Models;
+using ObveBex.Models;
+using ObveBex.ResourceModels;
+using ObveBex.SharedClasses;
+
+namespace ObveBex.Controllers
+{
+    internal class PostMethodController : BaseController
+    {
+        public PostMethodController(CommandsRepository commandsRepository, AppConfigModel appSettings) : base(commandsRepository, appSettings)
+        {
+        }
+
+        /// <summary>
+        /// Handles a post command for a resource.
+        /// </summary>
+        public async Task HandlePostResourceAsync(Command command, IResourceModel resourceModel, Company company)
+        {
+            AdkResult result;
+            try
+            {
+                result = AddResource.AddResourceList(command, resourceModel, company, out int adkDataStructure);
+                if (result.HttpStatusCode == HttpStatusCode.OK)
+                {
+                    result = GetResource.GetResourceList(adkDataStructure, resourceModel, company);
+                    if (result.Data != null)
+                    {
+                        await AnswerWithDataAsync(result, company, command);
+                        return;
+                    }
+                }
+            }
+            catch (ResourceFieldException rfe)
+            {
+                result = new AdkResult
+                {
+                    Field = rfe.FieldName,
+                    ResultMessage = rfe.Message,
+                    HttpStatusCode = HttpStatusCode.BadRequest
+                };
+            }
+            await AnswerWithErrorAsync(result, company, command);
+        }
+    }
+}

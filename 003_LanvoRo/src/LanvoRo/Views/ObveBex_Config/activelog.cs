@@ -1,0 +1,12 @@
+namespace LanvoRo.ViewModels
+{
+    public class activelog
+    {
+        public activelog()
+        {
+
+        }
+    }
+
+
+}

@@ -1,0 +1,11 @@
+namespace LanvoRo.ViewModels
+{
+    internal class addCompany
+    {
+
+        public addCompany()
+        {
+
+        }
+    }
+}
