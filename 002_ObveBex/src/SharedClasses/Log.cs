@@ -10,12 +10,19 @@ namespace ObveBex.SharedClasses
         public static void InitializeLogger()
         {
             log4net.Config.XmlConfigurator.Configure();
+            log4net.GlobalContext.Properties["ThreadID"] = new ThreadId();
             Logger = LogManager.GetLogger("Log");
             if (logNeedsInit)
             {
                 Logger.Info("Logg initialiserad");
                 logNeedsInit = false;
             }
+        }
+
+        // Gives the logging thread's id whenever the layout asks, as the configurator's log view expects digits there.
+        private class ThreadId
+        {
+            public override string ToString() => System.Threading.Thread.CurrentThread.ManagedThreadId.ToString();
         }
 
         private static void SetContext(string company, string resource, string method, int? commandId)

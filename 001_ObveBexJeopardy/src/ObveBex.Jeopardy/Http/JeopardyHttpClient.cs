@@ -45,8 +45,8 @@ namespace ObveBex.Jeopardy.Http
             return httpClient;
         }
 
-        private string Name { get => System.Reflection.Assembly.GetEntryAssembly().GetName().Name; }
-        private string Version { get => System.Reflection.Assembly.GetEntryAssembly().GetName().Version.ToString(); }
+        private string Name { get => (System.Reflection.Assembly.GetEntryAssembly() ?? typeof(JeopardyHttpClient).Assembly).GetName().Name; }
+        private string Version { get => (System.Reflection.Assembly.GetEntryAssembly() ?? typeof(JeopardyHttpClient).Assembly).GetName().Version.ToString(); }
 
         public async Task<IEnumerable<Command>> GetCommandAsync()
         {
@@ -56,7 +56,7 @@ namespace ObveBex.Jeopardy.Http
 
                 var responseContent = await response.Content.ReadAsStringAsync();
 
-                return JsonConvert.DeserializeObject<List<Command>>(responseContent);
+                return JsonConvert.DeserializeObject<List<Command>>(responseContent, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
             }
         }
 

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using ObveBex.Communication_Visma;
+using Exceptions = ObveBex.Communication_Visma.Exceptions;
 using ObveBex.Jeopardy.Repositories;
 using ObveBex.Jeopardy.Models;
 using ObveBex.Mappers;

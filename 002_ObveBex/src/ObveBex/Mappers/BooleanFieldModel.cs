@@ -5,7 +5,7 @@ namespace ObveBex.Mappers
 {
     class BooleanFieldModel : ResourceField
     {
-        public BooleanFieldModel(string name, int adkFieldId, FieldPermission permission) : base(name, adkFieldId, permission)
+        public BooleanFieldModel(string name, int adkFieldId, FieldPermission permission = FieldPermission.RW) : base(name, adkFieldId, permission)
         {
         }
 

@@ -5,7 +5,7 @@ namespace ObveBex.Mappers
 {
     class DateFieldModel : ResourceField
     {
-        public DateFieldModel(string name, int adkFieldId, FieldPermission permission) : base(name, adkFieldId, permission)
+        public DateFieldModel(string name, int adkFieldId, FieldPermission permission = FieldPermission.RW) : base(name, adkFieldId, permission)
         {
         }
 

@@ -6,7 +6,7 @@ namespace ObveBex.Mappers
 {
     class DoubleFieldModel : ResourceField
     {
-        public DoubleFieldModel(string name, int adkFieldId, FieldPermission permission) : base(name, adkFieldId, permission)
+        public DoubleFieldModel(string name, int adkFieldId, FieldPermission permission = FieldPermission.RW) : base(name, adkFieldId, permission)
         {
         }
 

@@ -4,7 +4,7 @@ namespace ObveBex.Mappers
 {
     class StringFieldModel : ResourceField
     {
-        public StringFieldModel(string name, int adkFieldId, FieldPermission permission) : base(name, adkFieldId, permission)
+        public StringFieldModel(string name, int adkFieldId, FieldPermission permission = FieldPermission.RW) : base(name, adkFieldId, permission)
         {
         }
 

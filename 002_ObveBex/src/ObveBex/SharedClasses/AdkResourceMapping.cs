@@ -42,4 +42,10 @@ namespace ObveBex.SharedClasses
             TypeOfController = typeOfController;
         }
     }
+
+    public enum TypeOfController
+    {
+        DefaultRest,
+        FileConnection
+    }
 }

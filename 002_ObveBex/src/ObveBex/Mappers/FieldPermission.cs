@@ -1,0 +1,8 @@
+namespace ObveBex.Mappers
+{
+    public enum FieldPermission
+    {
+        R,
+        RW
+    }
+}
