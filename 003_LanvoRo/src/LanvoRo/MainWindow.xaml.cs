@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
 using LanvoRo.Utils;
+using ObveBex_Configuration.Utils;
 using LanvoRo.ViewModels;
 
 namespace LanvoRo

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Data;
 using LanvoRo.Utils;
+using ObveBex_Configuration.Utils;
 using LanvoRo.ViewModels;
 using ObveBex.Models;
 using System.IO;

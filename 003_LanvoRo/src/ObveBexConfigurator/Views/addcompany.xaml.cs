@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media;
 using LanvoRo.Utils;
+using ObveBex_Configuration.Utils;
 using ObveBex.Jeopardy.Repositories;
 using ObveBex.Models;
 

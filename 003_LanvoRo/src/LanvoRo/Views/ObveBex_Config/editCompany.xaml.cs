@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using LanvoRo.Utils;
+using ObveBex_Configuration.Utils;
 using System.Diagnostics;
 using System.Windows.Threading;
 using System.Windows.Media;

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Configuration;
 using System.Windows.Media;
 using LanvoRo.Utils;
+using ObveBex_Configuration.Utils;
 using System.Windows;
 using System.DirectoryServices.AccountManagement;
 

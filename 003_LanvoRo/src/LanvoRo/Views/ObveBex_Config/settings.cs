@@ -1,0 +1,6 @@
+namespace LanvoRo.ViewModels
+{
+    public class settings
+    {
+    }
+}
