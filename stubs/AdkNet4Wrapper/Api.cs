@@ -63,16 +63,9 @@ namespace AdkNet4Wrapper
 
         private static ADKERROR Ok => new ADKERROR();
 
-        private static ADKERROR Error(int code, string text, string function, int db = -1, int field = -1)
+        private static ADKERROR Error(int code, string text, string function, int db = -1)
         {
-            return new ADKERROR
-            {
-                lRc = code,
-                Text = text,
-                Function = function,
-                Table = db < 0 ? "" : "Tabell " + db,
-                Field = field < 0 ? "" : "Fält " + field
-            };
+            return new ADKERROR { lRc = code, Text = text, Function = function, Table = db < 0 ? "" : "Tabell " + db, Field = "" };
         }
 
         public static string AdkGetErrorText(ADKERROR error, ADK_ERROR_TEXT_TYPE type)

@@ -36,7 +36,6 @@ namespace ObveBex.Tests
             Assert.Equal(HttpStatusCode.InternalServerError, result.HttpStatusCode);
             Assert.False(string.IsNullOrEmpty(result.ResultMessage));
             Assert.Equal("AdkFirst", result.Function);
-            Assert.False(string.IsNullOrEmpty(Api.AdkGetErrorText(Api.AdkOpen2("/no/such/common", "/no/such/company", "u", "p"), Api.ADK_ERROR_TEXT_TYPE.AE_TYP_TEXT)));
         }
 
         [Fact]

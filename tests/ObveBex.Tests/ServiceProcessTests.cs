@@ -18,11 +18,22 @@ namespace ObveBex.Tests
         private static readonly string LogFile = Path.Combine(Folder, "Logs", DateTime.Now.ToString("yyyy-MM-dd") + ".txt");
 
         [Fact]
-        public void S1_the_service_starts_logs_and_stops_and_refuses_to_start_without_settings()
+        public void S1_the_service_starts_carries_out_commands_logs_and_stops_and_refuses_to_start_without_settings()
         {
-            ServiceFixture.WriteConfiguration(new AppConfigModel { SyncWaitSeconds = 1, IsSettingsSet = true });
-            var lines = RunService(started => started.Contains("Logg initialiserad"), stop: true);
+            var root = Path.Combine(Path.GetTempPath(), "obvebex-s1-" + Guid.NewGuid().ToString("N"));
+            foreach (var folder in new[] { "common", "company" })
+                Directory.CreateDirectory(Path.Combine(root, folder));
+            string[] lines;
+            using (var api = ServiceFixture.StartApi("s1", out var url))
+            {
+                api.AddCommand(ServiceFixture.Command("GET", "NO_SUCH_RESOURCE"));
+                ServiceFixture.WriteConfiguration(new AppConfigModel { SyncWaitSeconds = 1, IsSettingsSet = true },
+                    ServiceFixture.NewCompany("Company S1", url, "s1", root, "company"));
+                lines = RunService(log => log.Contains("Skickar komplett svar"), stop: true);
+                Assert.Equal(404, (int)api.Answers.Single()["status"]);
+            }
             Assert.Contains(lines, l => l.EndsWith("- Stop Signal Received"));
+            Assert.Contains(lines, l => l.Contains("Log [Company S1] GET NO_SUCH_RESOURCE "));
             Assert.All(lines, l => Assert.Matches(LogFormat, l));
 
             ServiceFixture.WriteConfiguration(new AppConfigModel());

@@ -91,7 +91,7 @@ namespace ObveBex.Tests
         {
             var invoice = new
             {
-                document_number = 100, customer_name = "Acme AB", document_date1 = "2026-03-01",
+                document_number = 100, customer_name = "Acme AB", document_date1 = "2026-03-01T10:00:00Z",
                 rows = new object[] { new { article_number = "A1", quantity1 = 2.456 }, new { article_number = "A2", text = "Frakt" } }
             };
 
@@ -99,7 +99,7 @@ namespace ObveBex.Tests
 
             Assert.Equal(200, status);
             Assert.Equal(100.0, (double)record["document_number"]);
-            Assert.Equal("2026-03-01T00:00:00Z", (string)record["document_date1"]);
+            Assert.Equal("2026-03-01T10:00:00Z", (string)record["document_date1"]);
             Assert.Equal(new[] { "A1", "A2" }, record["rows"].Select(r => (string)r["article_number"]));
             Assert.Equal(2.46, (double)record["rows"][0]["quantity1"]);
             Assert.Equal("Frakt", (string)record["rows"][1]["text"]);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using AdkNet4Wrapper;
 using Newtonsoft.Json.Linq;
@@ -20,7 +21,7 @@ namespace ObveBex.Communication_Visma
         }
 
         /// <summary>Writes the body's fields by name; rows go through the model's row fields.</summary>
-        internal static void WriteFields(JObject body, System.Collections.Generic.IEnumerable<ResourceField> fields, IResourceModel resourceModel, int adkDataStructure)
+        internal static void WriteFields(JObject body, IEnumerable<ResourceField> fields, IResourceModel resourceModel, int adkDataStructure)
         {
             foreach (var property in body.Properties())
             {
