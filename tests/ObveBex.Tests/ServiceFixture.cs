@@ -114,6 +114,7 @@ namespace ObveBex.Tests
             Thread.Sleep(1500);
             Api.Dispose();
             OtherApi.Dispose();
+            Directory.Delete(Root, true);
         }
     }
 }

@@ -32,6 +32,7 @@ namespace ObveBex.Tests
                 lines = RunService(log => log.Contains("Skickar komplett svar"), stop: true);
                 Assert.Equal(404, (int)api.Answers.Single()["status"]);
             }
+            Directory.Delete(root, true);
             Assert.Contains(lines, l => l.EndsWith("- Stop Signal Received"));
             Assert.Contains(lines, l => l.Contains("Log [Company S1] GET NO_SUCH_RESOURCE "));
             Assert.All(lines, l => Assert.Matches(LogFormat, l));
