@@ -60,6 +60,7 @@ namespace AdkNet4Wrapper
         private static readonly Dictionary<int, object> Handles = new Dictionary<int, object>();
         private static Dictionary<int, List<Record>> openCompany;
         private static DateTime lastChange;
+        private static int lastHandle;
 
         private static ADKERROR Ok => new ADKERROR();
 
@@ -106,6 +107,12 @@ namespace AdkNet4Wrapper
         public static int AdkCreateData(int db)
         {
             return NewHandle(new Data { Db = db });
+        }
+
+        /// <summary>Frees a data structure.</summary>
+        public static void AdkDeleteStruct(int data)
+        {
+            Handles.Remove(data);
         }
 
         /// <summary>A set of <paramref name="count"/> empty row structures of the rows database.</summary>
@@ -281,7 +288,7 @@ namespace AdkNet4Wrapper
 
         private static int NewHandle(object value)
         {
-            int handle = Handles.Count + 1;
+            int handle = ++lastHandle;
             Handles[handle] = value;
             return handle;
         }

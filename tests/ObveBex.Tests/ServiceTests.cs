@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using AdkNet4Wrapper;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static ObveBex.Tests.ServiceFixture;
@@ -18,6 +22,18 @@ namespace ObveBex.Tests
         }
 
         private JToken Answer(JObject command, out int status) => _service.Answer(command, out status);
+
+        /// <summary>The ADK data structures open in the ADK stand-in.</summary>
+        private static int OpenStructures() => ((IDictionary)typeof(Api).GetField("Handles", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Count;
+
+        /// <summary>Waits for the command in hand to free its data structures.</summary>
+        private static void AssertStructuresFreed(int before)
+        {
+            var deadline = DateTime.Now.AddSeconds(5);
+            while (DateTime.Now < deadline && OpenStructures() != before)
+                Thread.Sleep(50);
+            Assert.Equal(before, OpenStructures());
+        }
 
         [Fact]
         public void S2_each_company_is_polled_with_its_own_commands_and_books()
@@ -37,11 +53,13 @@ namespace ObveBex.Tests
         {
             Answer(Command("POST", "TERMS_OF_DELIVERY", new { code = "T1", text = "Fritt vårt lager" }), out _);
             Answer(Command("POST", "TERMS_OF_DELIVERY", new { code = "T2", text = "Fritt kund" }), out _);
+            var structures = OpenStructures();
 
             var records = Answer(Command("GET", "TERMS_OF_DELIVERY", null, "code", "T2"), out var status);
 
             Assert.Equal(200, status);
             Assert.Equal("Fritt kund", (string)Assert.Single(records)["text"]);
+            AssertStructuresFreed(structures);
         }
 
         [Fact]
@@ -123,12 +141,14 @@ namespace ObveBex.Tests
         public void S6_delete_removes_the_record_and_answers_204()
         {
             Answer(Command("POST", "TERMS_OF_PAYMENT", new { code = "D1" }), out _);
+            var structures = OpenStructures();
 
             Answer(Command("DELETE", "TERMS_OF_PAYMENT", null, "code", "D1"), out var status);
             Assert.Equal(204, status);
 
             Answer(Command("GET", "TERMS_OF_PAYMENT", null, "code", "D1"), out status);
             Assert.Equal(404, status);
+            AssertStructuresFreed(structures);
         }
 
         [Fact]
@@ -154,6 +174,7 @@ namespace ObveBex.Tests
         public void S8_supplier_invoice_document_is_downloaded_and_connected_to_the_invoice()
         {
             File.WriteAllText(Path.Combine(_service.Files, "scan.png"), "png");
+            File.WriteAllText(Path.Combine(_service.Documents, "Leverantörsfaktura 12.png"), "an older, longer scan");
             Answer(Command("POST", "SUPPLIER_INVOICE", new { given_number = 12, supplier_name = "Lev AB" }), out _);
             var body = new { document = _service.Url + "/files/scan.png" };
 

@@ -70,7 +70,8 @@ public class ApplicationController
 
     public void Start()
     {
-        CommandsThread = new Thread(ReadAndHandleCommands);
+        /* tråden lever tills kommandoslingan är klar, så att Stop väntar in pågående arbete */
+        CommandsThread = new Thread(() => { var commandLoop = ReadAndHandleCommands(); while (!commandLoop.IsCompleted) try { commandLoop.Wait(); } catch (ThreadInterruptedException) { } });
         CommandsThread.Name = "SyncService";
         CommandsThread.Start();
     }
@@ -101,7 +102,7 @@ public class ApplicationController
         GlobalThreadCommunication.IsServiceCleaned = true;
     }
 
-    private async void ReadAndHandleCommands()
+    private async Task ReadAndHandleCommands()
     {
         /* under förutsättningen att inte tjänsten har fått en stopsignal så kommer
            detta kommando köras med det konfigurerade intervallet */
@@ -127,6 +128,7 @@ public class ApplicationController
                         IsHandlingCommands = true;
                         /* Plocka ut datat från kommandorgistret */
                         var commands = await _commandsRepository.GetCommandsAsync(company);
+                        IsHandlingCommands = commands.Any();
                         /* Finns det kommandon som behöver hanteras */
                         if (commands.Any())
                         {
@@ -135,7 +137,8 @@ public class ApplicationController
                             if (!ConnectToVismaADK.ConnectVismaADK(company))
                             {
                                 GlobalLogger.Info("Kunde inte öppna en anslutning mot Vismas SDK",company.CompanyName);
-                                break;
+                                IsHandlingCommands = false;
+                                continue;
                             }
                             foreach (var command in commands)
                             {

@@ -15,21 +15,28 @@ namespace ObveBex.Communication_Visma
         public static AdkResult GetResourceList(Command command, IResourceModel resourceModel, Company company)
         {
             var adkDataStructure = Api.AdkCreateData(resourceModel.AdkDatabaseId);
-            var error = FilterHandler.SetFilter(command, resourceModel, adkDataStructure)
-                ? Api.AdkFind(adkDataStructure)
-                : Api.AdkFirst(adkDataStructure);
-            if (error.lRc != 0)
-                return AdkResult.FromADKError(error);
-
-            var records = new List<Dictionary<string, object>>();
-            while (error.lRc == 0)
+            try
             {
-                records.Add(ReadRecord(adkDataStructure, resourceModel.Fields, resourceModel));
-                error = Api.AdkNext(adkDataStructure);
+                var error = FilterHandler.SetFilter(command, resourceModel, adkDataStructure)
+                    ? Api.AdkFind(adkDataStructure)
+                    : Api.AdkFirst(adkDataStructure);
+                if (error.lRc != 0)
+                    return AdkResult.FromADKError(error);
+
+                var records = new List<Dictionary<string, object>>();
+                while (error.lRc == 0)
+                {
+                    records.Add(ReadRecord(adkDataStructure, resourceModel.Fields, resourceModel));
+                    error = Api.AdkNext(adkDataStructure);
+                }
+                if (error.lRc != 79)
+                    return AdkResult.FromADKError(error);
+                return new AdkResult { Data = records };
             }
-            if (error.lRc != 79)
-                return AdkResult.FromADKError(error);
-            return new AdkResult { Data = records };
+            finally
+            {
+                Api.AdkDeleteStruct(adkDataStructure);
+            }
         }
 
         /// <summary>Reads the record now held in a data structure.</summary>

@@ -24,33 +24,40 @@ namespace ObveBex.Controllers
         public async Task HandleDeleteResourceAsync(Command command, IResourceModel resourceModel, Company company)
         {
             var adkDataStructure = Api.AdkCreateData(resourceModel.AdkDatabaseId);
-            var lastFilterValue = "UNINITIALIZED";
-
-            if (command.filter.Count == 0)
+            try
             {
-                throw new Exception("DELETE command must have at least one filter");
-            }
-            FilterHandler.SetFilter(command, resourceModel, adkDataStructure);
+                var lastFilterValue = "UNINITIALIZED";
+
+                if (command.filter.Count == 0)
+                {
+                    throw new Exception("DELETE command must have at least one filter");
+                }
+                FilterHandler.SetFilter(command, resourceModel, adkDataStructure);
             
-            var result = AdkResult.FromADKError(Api.AdkFirst(adkDataStructure));
-            if (result.ResultCode != 0)
-            {
-                GlobalLogger.Info($"Misslyckades att ta bort posten med ID: {lastFilterValue} från Visma: {result.ResultMessage}", company.CompanyName, command.resource, command.method, command.id);
-                await AnswerWithErrorAsync(result, company, command);
-                return;
+                var result = AdkResult.FromADKError(Api.AdkFirst(adkDataStructure));
+                if (result.ResultCode != 0)
+                {
+                    GlobalLogger.Info($"Misslyckades att ta bort posten med ID: {lastFilterValue} från Visma: {result.ResultMessage}", company.CompanyName, command.resource, command.method, command.id);
+                    await AnswerWithErrorAsync(result, company, command);
+                    return;
+                }
+
+                result = AdkResult.FromADKError(Api.AdkDeleteRecord(adkDataStructure));
+                if (result.ResultCode != 0)
+                {
+                    GlobalLogger.Info($"Misslyckades att ta bort posten med ID: {lastFilterValue} från Visma: {result.ResultMessage}", company.CompanyName, command.resource, command.method, command.id);
+                    await AnswerWithErrorAsync(result, company, command);
+                    return;
+                }
+
+                await AnswerWithNoDataAsync(company, command);
+
+                GlobalLogger.Info("Tog bort posten med ID: " + lastFilterValue + " i Visma", company.CompanyName, command.resource, command.method, command.id);
             }
-
-            result = AdkResult.FromADKError(Api.AdkDeleteRecord(adkDataStructure));
-            if (result.ResultCode != 0)
+            finally
             {
-                GlobalLogger.Info($"Misslyckades att ta bort posten med ID: {lastFilterValue} från Visma: {result.ResultMessage}", company.CompanyName, command.resource, command.method, command.id);
-                await AnswerWithErrorAsync(result, company, command);
-                return;
+                Api.AdkDeleteStruct(adkDataStructure);
             }
-
-            await AnswerWithNoDataAsync(company, command);
-
-            GlobalLogger.Info("Tog bort posten med ID: " + lastFilterValue + " i Visma", company.CompanyName, command.resource, command.method, command.id);
         }
     }
 }

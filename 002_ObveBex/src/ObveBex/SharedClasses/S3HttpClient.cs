@@ -51,7 +51,7 @@ namespace ObveBex
                 }
 
                 var filePath = Path.Combine(outputPath, filename + extension);
-                using (var writer = File.OpenWrite(filePath))
+                using (var writer = File.Create(filePath))
                 {
                     await response.Content.CopyToAsync(writer);
                 }
