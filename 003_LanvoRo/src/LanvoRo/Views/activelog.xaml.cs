@@ -38,7 +38,9 @@ namespace LanvoRo.Views
             GC.Collect();
 
             tickerClass.StartTime();
-            tickerClass._timer.Elapsed += _timer_Elapsed;
+            // Only the shown view reads the log: a view that leaves the window lets go of the shared timer.
+            Loaded += (sender, e) => tickerClass._timer.Elapsed += _timer_Elapsed;
+            Unloaded += (sender, e) => tickerClass._timer.Elapsed -= _timer_Elapsed;
             checkCompanies();
             Active_log_refresh();
             if (!tickerClass.activeloginit)
@@ -108,23 +110,31 @@ namespace LanvoRo.Views
 
         public string GetLogInfo()
         {
-            DirectoryInfo di = new DirectoryInfo(Path.Combine(Environment.CurrentDirectory, "Logs"));
-            string fileMask = "*.txt";
-            FileStream logStream = File.Open(di.GetFiles(fileMask).OrderByDescending(f => f.LastWriteTime).First().FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-
-
-            StreamReader reader = new StreamReader(logStream, Encoding.Default, true);
-            string logText = reader.ReadToEnd();
-            int lastNewLineIndex = logText.LastIndexOf(System.Environment.NewLine);
-            if (lastNewLineIndex > 0)
+            try
             {
-                logText = logText.Remove(lastNewLineIndex);
+                DirectoryInfo di = new DirectoryInfo(Path.Combine(Environment.CurrentDirectory, "Logs"));
+                string fileMask = "*.txt";
+                FileStream logStream = File.Open(di.GetFiles(fileMask).OrderByDescending(f => f.LastWriteTime).First().FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+
+
+                StreamReader reader = new StreamReader(logStream, Encoding.Default, true);
+                string logText = reader.ReadToEnd();
+                int lastNewLineIndex = logText.LastIndexOf(System.Environment.NewLine);
+                if (lastNewLineIndex > 0)
+                {
+                    logText = logText.Remove(lastNewLineIndex);
+                }
+
+                reader.Close();
+                logStream.Close();
+
+                return logText;
             }
-
-            reader.Close();
-            logStream.Close();
-
-            return logText;
+            catch (Exception)
+            {
+                // No log file yet, or it can't be read just now: keep what was read last.
+                return ActiveLogText;
+            }
         }
 
 
@@ -153,7 +163,8 @@ namespace LanvoRo.Views
         public string CheckNewInfo(string ActiveLogText, string logTextNew)
         {
             string NewLogs = "";
-            int OldLogLineCount = ActiveLogText.Split('\n').Length;
+            // A log that doesn't begin with the old text (or none was read) is a new file: all of its lines are new.
+            int OldLogLineCount = ActiveLogText != "" && logTextNew.StartsWith(ActiveLogText, StringComparison.Ordinal) ? ActiveLogText.Split('\n').Length : 0;
             string[] NewLogLines = logTextNew.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
 
             // Get all new rows to be added in log, only new not the last one

@@ -69,7 +69,12 @@ namespace LanvoRo.Views
                 return;
             }
 
-            ServiceConfig.SyncWaitSeconds = Convert.ToInt32(UppdateringsIntervallTextBox.Text);
+            if (!int.TryParse(UppdateringsIntervallTextBox.Text, out int syncWaitSeconds))
+            {
+                MessageBox.Show("Vänligen ange uppdateringsintervallet i hela sekunder");
+                return;
+            }
+            ServiceConfig.SyncWaitSeconds = syncWaitSeconds;
             ServiceConfig.WindowsUsername = WindowsUsernameTextBox.Text;
             ServiceConfig.WindowsPassword = WindowsPasswordTextBox.Password;
             ServiceConfig.IsSettingsSet = true;
@@ -129,6 +134,7 @@ namespace LanvoRo.Views
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
+                MessageBox.Show("Det gick inte att sätta kontot för tjänsten ObveBex: " + e.Message);
                 return false;
             }
         }
@@ -227,7 +233,8 @@ namespace LanvoRo.Views
             if (isValid)
             {
                 Trace.WriteLine("Windows användarnamn o lösenord är ok");
-                ChangeServiceAccountInfo("ObveBex", ".\\" + WindowsUsernameTextBox.Text.ToUpper(), WindowsPasswordTextBox.Password);
+                if (!ChangeServiceAccountInfo("ObveBex", ".\\" + WindowsUsernameTextBox.Text.ToUpper(), WindowsPasswordTextBox.Password))
+                    return;
                 WindowsVerifyButton.Visibility = Visibility.Collapsed;
                 WindowsVerifyButton.IsEnabled = false;
                 WindowsVerifyImage.Source = (ImageSource)this.TryFindResource("Authorize");
