@@ -12,7 +12,7 @@ namespace ObveBex.Tests
     /// <summary>Job S1: the built service started by mono-service and stopped by its stop signal, its log read as the configurator reads it.</summary>
     public class ServiceProcessTests
     {
-        // The configurator's active-log format (003_LanvoRo/src/LanvoRo/Views/activelog.xaml.cs).
+        // The configurator's active-log format (src/LanvoRo/Views/activelog.xaml.cs).
         private static readonly Regex LogFormat = new Regex(@"^(\d{4}-\d{2}-\d{2}) (\d{2}:\d{2}:\d{2},\d{3}) \[\d*?\] ([A-Z ]{4,5}) Log \[([^]]+)\] ([^ ]+) ([^ ]+) ([^ ]+) - (.*)$");
         private static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
         private static readonly string LogFile = Path.Combine(Folder, "Logs", DateTime.Now.ToString("yyyy-MM-dd") + ".txt");
