@@ -12,8 +12,6 @@ using ObveBex.Mappers;
 using ObveBex.Models;
 using ObveBex.ResourceModels;
 using ObveBex.SharedClasses;
-using First = System.IO.Directory;
-using FileInfo = System.IO.FileInfo;
 using Newtonsoft.Json.Linq;
 
 namespace ObveBex.Controllers
@@ -35,7 +33,7 @@ namespace ObveBex.Controllers
                 //Fetch the file
                 var s3URL = GetS3URLFromCommand(command);
 
-                var body = (JObject)command.body;
+                var body = command.body;
 
                 // Download file
                 using (var httpClient = new S3HttpClient())
@@ -109,16 +107,16 @@ namespace ObveBex.Controllers
 
             switch (documentType)
             {
-                case "F":
+                case Attachment.TYPE_INVOICE:
                     title = "Kundfakturabilaga";
                     break;
-                case "OF":
+                case Attachment.TYPE_QUOTATION:
                     title = "Offertbilaga";
                     break;
-                case "O":
+                case Attachment.TYPE_ORDER:
                     title = "Orderbilaga";
                     break;
-                case "A":
+                case Attachment.TYPE_AGREEMENT:
                     title = "Avtalbilaga";
                     break;
                 default:

@@ -24,7 +24,7 @@ namespace ObveBex.Controllers
         protected async Task AnswerWithNoDataAsync(Company company, Command command)
         {
             var answer = new CommandAnswer();
-            ((BaseCommandAnswer)answer).Data = new List<string>();
+            answer.Data = new List<string>();
             answer.Status = 204;
             await SendCommandAnswerAsync(answer, company, command);
         }
@@ -32,7 +32,7 @@ namespace ObveBex.Controllers
         protected async Task AnswerWithDataAsync(AdkResult result, Company company, Command command)
         {
             var answer = new CommandAnswer();
-            ((BaseCommandAnswer)answer).Data = result.Data;
+            answer.Data = result.Data;
             answer.Status = (int)result.HttpStatusCode;
             await SendCommandAnswerAsync(answer, company, command);
         }
@@ -40,7 +40,7 @@ namespace ObveBex.Controllers
         protected async Task AnswerWithErrorAsync(AdkResult result, Company company, Command command)
         {
             var answer = new CommandAnswer();
-            ((BaseCommandAnswer)answer).Data = new ErrorAnswerWrapper
+            answer.Data = new ErrorAnswerWrapper
             {
                 Error = new ErrorAnswer
                 {
@@ -57,13 +57,13 @@ namespace ObveBex.Controllers
 
         private async Task SendCommandAnswerAsync(CommandAnswer commandAnswer, Company company, Command command)
         {
-            var answerList = ((BaseCommandAnswer)commandAnswer).Data as List<Dictionary<string, object>>;
+            var answerList = commandAnswer.Data as List<Dictionary<string, object>>;
             if (answerList != null)
             {
                 int pageSize = _appSettings.MaxAnswerPageSize;
                 if (answerList.Count > pageSize)
                 {
-                    int countPages = (int)Math.Ceiling((double)((float)answerList.Count / (float)pageSize));
+                    int countPages = (int)Math.Ceiling((double)answerList.Count / pageSize);
                     GlobalLogger.Info("Delar upp svar i " + countPages + " sidor", company.CompanyName, command.resource, command.method, command.id);
                     await PaginateAnswerAsync(command, commandAnswer, answerList, pageSize, company);
                     return;
@@ -75,21 +75,21 @@ namespace ObveBex.Controllers
 
         private async Task PaginateAnswerAsync(Command command, CommandAnswer commandAnswer, List<Dictionary<string, object>> answerList, int pageSize, Company company)
         {
-            int countPages = (int)Math.Ceiling((double)((float)answerList.Count / (float)pageSize));
+            int countPages = (int)Math.Ceiling((double)answerList.Count / pageSize);
             for (int page = 1; page <= countPages; page++)
             {
                 int offset = pageSize * Math.Max(0, page - 1);
                 int count = Math.Min(answerList.Count - offset, pageSize);
                 var pageData = answerList.GetRange(offset, count);
                 var answerPage = new CommandAnswerPage();
-                ((BaseCommandAnswer)answerPage).Data = pageData;
+                answerPage.Data = pageData;
                 GlobalLogger.Info("Skickar sida " + page + ", spann " + offset + " - " + count, company.CompanyName, command.resource, command.method, command.id);
                 await _commandsRepository.AnswerCommandAsync(company, HttpMethod.Post, command, answerPage);
             }
 
             GlobalLogger.Info("Kompletterar svar med status " + commandAnswer.Status, company.CompanyName, command.resource, command.method, command.id);
             var finalAnswer = new CommandAnswer();
-            ((BaseCommandAnswer)finalAnswer).Data = new int[0];
+            finalAnswer.Data = new int[0];
             finalAnswer.Status = commandAnswer.Status;
             await _commandsRepository.AnswerCommandAsync(company, HttpMethod.Put, command, finalAnswer);
         }

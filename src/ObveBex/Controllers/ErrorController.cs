@@ -8,8 +8,6 @@ using ObveBex.Jeopardy.Repositories;
 using ObveBex.Models;
 using ObveBex.ResourceModels;
 using ObveBex.SharedClasses;
-using Path = System.IO.Path;
-using First = System.IO.File;
 
 namespace ObveBex.Controllers
 {

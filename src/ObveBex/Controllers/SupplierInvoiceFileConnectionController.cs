@@ -11,7 +11,6 @@ using ObveBex.Jeopardy.Repositories;
 using ObveBex.Models;
 using ObveBex.ResourceModels;
 using ObveBex.SharedClasses;
-using First = System.IO.File;
 
 namespace ObveBex.Controllers
 {
@@ -88,14 +87,14 @@ namespace ObveBex.Controllers
 
         private object GetGivenNumberFromVisma(int adkDataStructure, SupplierInvoice supplierInvoice)
         {
-            return UpdateResource.ReadField(supplierInvoice.Fields.First(x => x.Name == "given_number"), adkDataStructure);
+            return UpdateResource.ReadField(supplierInvoice.Fields.First(x => x.Name == SupplierInvoice.FIELD_GIVEN_NUMBER), adkDataStructure);
         }
 
         private AdkResult SaveDocumentToVisma(int adkDataStructure, SupplierInvoice supplierInvoice, string documentPath)
         {
             try
             {
-                return AdkResult.FromADKError(UpdateResource.UpdateField(supplierInvoice.Fields.First(x => x.Name == "document"), adkDataStructure, documentPath));
+                return AdkResult.FromADKError(UpdateResource.UpdateField(supplierInvoice.Fields.First(x => x.Name == SupplierInvoice.FIELD_DOCUMENT), adkDataStructure, documentPath));
             }
             catch (ResourceFieldException rfe)
             {
