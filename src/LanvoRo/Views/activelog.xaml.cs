@@ -34,7 +34,7 @@ namespace LanvoRo.Views
             CompanyComboBox.SelectedItem = 0;
             LogLevelComboBox.SelectedItem = 0;
 
-            LogMessages = (LogMessageCollection)Resources[("logMessages")];
+            LogMessages = (LogMessageCollection)Resources["logMessages"];
             GC.Collect();
 
             tickerClass.StartTime();
@@ -171,9 +171,9 @@ namespace LanvoRo.Views
             if (NewLogLines.Length > OldLogLineCount)
             {
 
-                for (int commandrun = OldLogLineCount; commandrun <= NewLogLines.Length - 1; commandrun++)
+                for (int lineIndex = OldLogLineCount; lineIndex <= NewLogLines.Length - 1; lineIndex++)
                 {
-                    NewLogs += NewLogLines[commandrun] + "\n";
+                    NewLogs += NewLogLines[lineIndex] + "\n";
 
                 }
 

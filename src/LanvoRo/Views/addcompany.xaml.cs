@@ -137,15 +137,13 @@ namespace LanvoRo.Views
 
 
         /// <summary>Testa om vi kan logga in i Visma</summary>
-        /// <param name="CommonFilePathTextBox">Sökvägen till Gemensamma filer</param>
-        /// <param name="CompanyFilePathTextBox">Sökvägen till företagskatalogen</param>
-        /// <param name="VismaUserNameTextBoxx">Visma användarnamn</param>
-        /// <param name="VismaPasswordTextBoxx">Visma lösenord</param>
-        public void LoginToVisma(string CommonFilePathTextBox, string CompanyFilePathTextBox, string VismaUserNameTextBoxx, string VismaPasswordTextBoxx)
+        /// <param name="commonFilePath">Sökvägen till Gemensamma filer</param>
+        /// <param name="companyFilePath">Sökvägen till företagskatalogen</param>
+        /// <param name="vismaUsername">Visma användarnamn</param>
+        /// <param name="vismaPassword">Visma lösenord</param>
+        public void LoginToVisma(string commonFilePath, string companyFilePath, string vismaUsername, string vismaPassword)
         {
-            var test = ConnectToVisma.ConnectVismaADK(CommonFilePathTextBox, CompanyFilePathTextBox, VismaUserNameTextBoxx, VismaPasswordTextBoxx);
-
-            if (test)
+            if (ConnectToVisma.ConnectVismaADK(commonFilePath, companyFilePath, vismaUsername, vismaPassword))
             {
                 Editsbutton.IsEnabled = false;
                 Editsbutton.Visibility = System.Windows.Visibility.Hidden;
@@ -163,18 +161,17 @@ namespace LanvoRo.Views
         {
             if (LoggedInOK && ApiOk)
             {
-                var test = WriteConfiguration();
-                if (test)
+                if (WriteConfiguration())
                 {
                     System.Windows.MessageBox.Show("Företaget '" + CompanyNameTextBox.Text + "' har lagts till!");
-                    CompanyNameTextBox.Text = ("");
-                    ApiUrlTextBox.Text = ("");
-                    ApiKeyTextBox.Text = ("");
-                    CommonFilePathTextBox.Text = ("");
-                    CompanyFilePathTextBox.Text = ("");
-                    DocumentFilePathTextBox.Text = ("");
-                    VismaUserNameTextBox.Text = ("");
-                    VismaPasswordTextBox.Password = ("");
+                    CompanyNameTextBox.Text = "";
+                    ApiUrlTextBox.Text = "";
+                    ApiKeyTextBox.Text = "";
+                    CommonFilePathTextBox.Text = "";
+                    CompanyFilePathTextBox.Text = "";
+                    DocumentFilePathTextBox.Text = "";
+                    VismaUserNameTextBox.Text = "";
+                    VismaPasswordTextBox.Password = "";
 
                     LoginImage.IsEnabled = false;
                     LoginImage.Visibility = System.Windows.Visibility.Hidden;

@@ -14,7 +14,7 @@ namespace LanvoRo.Views
         public List<FileListData> ListOfData = new List<FileListData>();
 
         /// <summary>Filplaceringen</summary>
-        private readonly string configPath = Path.Combine(Environment.CurrentDirectory, "Logs");
+        private readonly string logFolderPath = Path.Combine(Environment.CurrentDirectory, "Logs");
         public alllogfiles()
         {
             InitializeComponent();
@@ -22,7 +22,7 @@ namespace LanvoRo.Views
             {    
                 Dispatcher.BeginInvoke((Action)(() =>
                 {
-                    webbrowser.Source = new Uri(configPath);
+                    webbrowser.Source = new Uri(logFolderPath);
 
                 }));
 

@@ -262,9 +262,9 @@ namespace LanvoRo.Views
 
         }
 
-        public void LoginToVisma(string CommonFilePathTextBox, string CompanyFilePathTextBox, string VismaUserNameTextBoxx, string VismaPasswordTextBoxx)
+        public void LoginToVisma(string commonFilePath, string companyFilePath, string vismaUsername, string vismaPassword)
         {
-            if (ConnectToVisma.ConnectVismaADK(CommonFilePathTextBox, CompanyFilePathTextBox, VismaUserNameTextBoxx, VismaPasswordTextBoxx) == true)
+            if (ConnectToVisma.ConnectVismaADK(commonFilePath, companyFilePath, vismaUsername, vismaPassword) == true)
             {
                 Editsbutton.IsEnabled = false;
                 Editsbutton.Visibility = Visibility.Collapsed;
