@@ -13,7 +13,7 @@ using static ObveBex.Tests.ServiceFixture;
 
 namespace ObveBex.Tests
 {
-    /// <summary>Jobs S1 and S2 through an ApplicationController of the test's own: stopping with a command in hand, and a company whose books can't be opened.</summary>
+    /// <summary>An ApplicationController of the test's own: stopping with a command in hand, and a company whose books can't be opened.</summary>
     public class ControllerTests : IDisposable
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "obvebex-controller-" + Guid.NewGuid().ToString("N"));
@@ -42,7 +42,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S1_stop_returns_only_when_the_command_in_hand_is_answered()
+        public void stop_returns_only_when_the_command_in_hand_is_answered()
         {
             var files = new TcpListener(IPAddress.Loopback, 0);
             files.Start();
@@ -76,7 +76,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S2_a_company_whose_books_cannot_be_opened_does_not_hold_up_the_next()
+        public void a_company_whose_books_cannot_be_opened_does_not_hold_up_the_next()
         {
             using (var broken = StartApi("broken", out var brokenUrl))
             using (var api = StartApi("next", out var url))

@@ -9,13 +9,13 @@ using Xunit;
 
 namespace ObveBex.Tests
 {
-    /// <summary>Jobs L1–L3 of the Jeopardy library against the command API stand-in.</summary>
+    /// <summary>The Jeopardy library authenticating, fetching commands and answering them against the command API stand-in.</summary>
     public class JeopardyTests
     {
         private static Company Company(string url, string token) => new Company { CompanyName = "Alfa", ApiUrl = url, ApiToken = token };
 
         [Fact]
-        public async Task L1_authenticate_is_true_only_for_the_accepted_token()
+        public async Task authenticate_is_true_only_for_the_accepted_token()
         {
             using (var api = ServiceFixture.StartApi("right", out var url))
             {
@@ -26,7 +26,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public async Task L2_get_commands_gives_the_list_and_nothing_when_the_api_cannot_be_reached()
+        public async Task get_commands_gives_the_list_and_nothing_when_the_api_cannot_be_reached()
         {
             using (var api = ServiceFixture.StartApi("t", out var url))
             {
@@ -41,7 +41,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public async Task L3_answers_go_as_pages_by_post_and_as_the_final_answer_by_put()
+        public async Task answers_go_as_pages_by_post_and_as_the_final_answer_by_put()
         {
             using (var api = ServiceFixture.StartApi("t", out var url))
             {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ObveBex.Tests
 {
-    /// <summary>Job S1: the built service started by mono-service and stopped by its stop signal, its log read as the configurator reads it.</summary>
+    /// <summary>The built service started by mono-service and stopped by its stop signal, its log read as the configurator reads it.</summary>
     public class ServiceProcessTests
     {
         // The configurator's active-log format (src/LanvoRo/Views/activelog.xaml.cs).
@@ -18,7 +18,7 @@ namespace ObveBex.Tests
         private static readonly string LogFile = Path.Combine(Folder, "Logs", DateTime.Now.ToString("yyyy-MM-dd") + ".txt");
 
         [Fact]
-        public void S1_the_service_starts_carries_out_commands_logs_and_stops_and_refuses_to_start_without_settings()
+        public void the_service_starts_carries_out_commands_logs_and_stops_and_refuses_to_start_without_settings()
         {
             var root = Path.Combine(Path.GetTempPath(), "obvebex-s1-" + Guid.NewGuid().ToString("N"));
             foreach (var folder in new[] { "common", "company" })

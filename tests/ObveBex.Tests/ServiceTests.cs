@@ -11,7 +11,7 @@ using static ObveBex.Tests.ServiceFixture;
 
 namespace ObveBex.Tests
 {
-    /// <summary>Jobs S2–S9: commands in through the command API stand-in, carried out in the ADK stand-in, answers out.</summary>
+    /// <summary>Commands in through the command API stand-in, carried out in the ADK stand-in, answers out.</summary>
     public class ServiceTests : IClassFixture<ServiceFixture>
     {
         private readonly ServiceFixture _service;
@@ -36,7 +36,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S2_each_company_is_polled_with_its_own_commands_and_books()
+        public void each_company_is_polled_with_its_own_commands_and_books()
         {
             _service.Answer(Command("POST", "WAY_OF_DELIVERY", new { code = "B1", text = "Bud" }), out var status, _service.OtherApi);
             Assert.Equal(200, status);
@@ -49,7 +49,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S3_get_answers_the_records_that_the_filter_matches()
+        public void get_answers_the_records_that_the_filter_matches()
         {
             Answer(Command("POST", "TERMS_OF_DELIVERY", new { code = "T1", text = "Fritt vårt lager" }), out _);
             Answer(Command("POST", "TERMS_OF_DELIVERY", new { code = "T2", text = "Fritt kund" }), out _);
@@ -63,7 +63,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S3_an_answer_past_the_page_size_is_sent_in_pages()
+        public void an_answer_past_the_page_size_is_sent_in_pages()
         {
             foreach (var code in new[] { "P1", "P2", "P3" })
                 Answer(Command("POST", "PROJECT", new { code_of_project = code }), out _);
@@ -78,7 +78,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S3_timestamp_filter_gives_the_records_changed_since_in_change_order()
+        public void timestamp_filter_gives_the_records_changed_since_in_change_order()
         {
             Answer(Command("POST", "PRICE", new { price_list = "A", article_number = "1" }), out _);
             Answer(Command("POST", "PRICE", new { price_list = "C", article_number = "1" }), out _);
@@ -93,7 +93,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S3_verification_timestamp_filter_keeps_to_the_booking_year_of_its_date()
+        public void verification_timestamp_filter_keeps_to_the_booking_year_of_its_date()
         {
             Answer(Command("POST", "VERIFICATION", new { aar_id = "2025", info = "last year" }), out _);
             Answer(Command("POST", "VERIFICATION", new { aar_id = "2024", info = "older" }), out _);
@@ -105,7 +105,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S4_post_stores_the_record_with_its_rows_and_answers_it_read_back()
+        public void post_stores_the_record_with_its_rows_and_answers_it_read_back()
         {
             var invoice = new
             {
@@ -124,7 +124,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S5_put_updates_the_record_the_filter_finds_and_answers_404_when_none()
+        public void put_updates_the_record_the_filter_finds_and_answers_404_when_none()
         {
             Answer(Command("POST", "WAY_OF_DELIVERY", new { code = "U1", text = "Post" }), out _);
 
@@ -138,7 +138,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S6_delete_removes_the_record_and_answers_204()
+        public void delete_removes_the_record_and_answers_204()
         {
             Answer(Command("POST", "TERMS_OF_PAYMENT", new { code = "D1" }), out _);
             var structures = OpenStructures();
@@ -152,7 +152,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S7_attachment_is_downloaded_into_the_document_folder_and_stored_with_its_path()
+        public void attachment_is_downloaded_into_the_document_folder_and_stored_with_its_path()
         {
             File.WriteAllText(Path.Combine(_service.Files, "order.pdf"), "%PDF order");
 
@@ -171,7 +171,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S8_supplier_invoice_document_is_downloaded_and_connected_to_the_invoice()
+        public void supplier_invoice_document_is_downloaded_and_connected_to_the_invoice()
         {
             File.WriteAllText(Path.Combine(_service.Files, "scan.png"), "png");
             File.WriteAllText(Path.Combine(_service.Documents, "Leverantörsfaktura 12.png"), "an older, longer scan");
@@ -189,7 +189,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S9_unknown_resource_or_method_is_answered_404()
+        public void unknown_resource_or_method_is_answered_404()
         {
             foreach (var command in new[] { Command("GET", "NOPE"), Command("PATCH", "CUSTOMER"), Command("GET", "ATTACHMENT") })
             {
@@ -199,7 +199,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S9_bad_filter_or_field_is_answered_400_naming_the_field()
+        public void bad_filter_or_field_is_answered_400_naming_the_field()
         {
             Assert.Equal("colour", Error(Command("GET", "CUSTOMER", null, "colour", "red")));
             Assert.Equal("name_timestamp", Error(Command("GET", "ARTICLE_NAME", null, "name_timestamp", "2026-01-01")));
@@ -215,7 +215,7 @@ namespace ObveBex.Tests
         }
 
         [Fact]
-        public void S9_a_command_that_fails_three_times_is_answered_503()
+        public void a_command_that_fails_three_times_is_answered_503()
         {
             var answer = Answer(Command("DELETE", "CUSTOMER"), out var status);
 
