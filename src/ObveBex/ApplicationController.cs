@@ -112,7 +112,7 @@ public class ApplicationController
             if (!NetworkChecker.IsNetWorkConnected())
             {
                 GlobalLogger.Logger.Info("Ingen internetanslutning, kolla din uppkoppling");
-                Thread.Sleep(SyncWaitSeconds*10000);
+                Thread.Sleep(SyncWaitSeconds*1000);
             }
             else
             {
@@ -210,6 +210,7 @@ public class ApplicationController
                 catch (Exception ex)
                 {
                     IsHandlingCommands = false;
+                    AdkNet4Wrapper.Api.AdkClose();
                     GlobalLogger.Logger.Fatal(ex.Message);
                     SentrySdk.CaptureException(ex);
                 }

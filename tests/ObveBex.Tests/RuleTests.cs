@@ -1,13 +1,17 @@
 using System;
+using System.Linq;
 using System.Net;
+using System.Threading;
 using AdkNet4Wrapper;
+using log4net.Appender;
+using log4net.Config;
 using ObveBex.Mappers;
 using ObveBex.SharedClasses;
 using Xunit;
 
 namespace ObveBex.Tests
 {
-    /// <summary>The rules the jobs rest on: ADK errors to HTTP statuses, and the field mappers.</summary>
+    /// <summary>The rules the jobs rest on: ADK errors to HTTP statuses, the field mappers, and the log's command fields.</summary>
     public class RuleTests
     {
         [Theory]
@@ -65,6 +69,20 @@ namespace ObveBex.Tests
 
             Assert.Equal(12.35, number.Read(data));
             Assert.Equal("2026-05-17T08:30:00Z", date.Read(data));
+        }
+
+        [Fact]
+        public void Log_lines_carry_the_company_of_the_thread_that_logs_them()
+        {
+            GlobalLogger.InitializeLogger();
+            var log = new MemoryAppender();
+            BasicConfigurator.Configure(log);
+            var companies = new[] { "Company A", "Company B" };
+            var threads = companies.Select(company => new Thread(() => { for (int i = 0; i < 500; i++) GlobalLogger.Info(company, company); })).ToList();
+            threads.ForEach(t => t.Start());
+            threads.ForEach(t => t.Join());
+
+            Assert.All(log.GetEvents().Where(e => companies.Contains(e.RenderedMessage)), e => Assert.Equal(e.RenderedMessage, e.LookupProperty("Company")));
         }
     }
 }

@@ -42,6 +42,19 @@ namespace ObveBex.Tests
             Assert.Contains(lines, l => LogFormat.Match(l).Groups[3].Value == "FATAL" && l.EndsWith("- Saknar konfigurationsfil"));
         }
 
+        [Fact]
+        public void an_install_that_fails_says_why()
+        {
+            var process = Process.Start(new ProcessStartInfo("mono", "ObveBex.exe --install")
+            {
+                UseShellExecute = false, WorkingDirectory = Folder, RedirectStandardOutput = true
+            });
+            var output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+
+            Assert.NotEmpty(output.Trim());
+        }
+
         private static string[] RunService(Func<string, bool> until, bool stop)
         {
             var start = File.Exists(LogFile) ? new FileInfo(LogFile).Length : 0;

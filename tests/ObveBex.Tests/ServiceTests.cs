@@ -5,6 +5,8 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using AdkNet4Wrapper;
+using log4net.Appender;
+using log4net.Config;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static ObveBex.Tests.ServiceFixture;
@@ -133,8 +135,10 @@ namespace ObveBex.Tests
             Assert.Equal("Postpaket", (string)record["text"]);
             Assert.Equal("Postpaket", (string)Answer(Command("GET", "WAY_OF_DELIVERY", null, "code", "U1"), out _)[0]["text"]);
 
+            var structures = OpenStructures();
             Answer(Command("PUT", "WAY_OF_DELIVERY", new { text = "x" }, "code", "none"), out status);
             Assert.Equal(404, status);
+            AssertStructuresFreed(structures);
         }
 
         [Fact]
@@ -142,6 +146,8 @@ namespace ObveBex.Tests
         {
             Answer(Command("POST", "TERMS_OF_PAYMENT", new { code = "D1" }), out _);
             var structures = OpenStructures();
+            var log = new MemoryAppender();
+            BasicConfigurator.Configure(log);
 
             Answer(Command("DELETE", "TERMS_OF_PAYMENT", null, "code", "D1"), out var status);
             Assert.Equal(204, status);
@@ -149,6 +155,7 @@ namespace ObveBex.Tests
             Answer(Command("GET", "TERMS_OF_PAYMENT", null, "code", "D1"), out status);
             Assert.Equal(404, status);
             AssertStructuresFreed(structures);
+            Assert.Contains(log.GetEvents(), e => e.RenderedMessage == "Tog bort posten med ID: D1 i Visma");
         }
 
         [Fact]

@@ -33,7 +33,10 @@ namespace ObveBex.Communication_Visma
             FilterHandler.SetFilter(command, resourceModel, adkDataStructure);
             var result = AdkResult.FromADKError(Api.AdkFirst(adkDataStructure));
             if (result.ResultCode != 0)
+            {
+                Api.AdkDeleteStruct(adkDataStructure);
                 throw new NotFoundException(result);
+            }
             return adkDataStructure;
         }
 

@@ -32,6 +32,7 @@ namespace ObveBex.Controllers
                 {
                     throw new Exception("DELETE command must have at least one filter");
                 }
+                lastFilterValue = command.filter[command.filter.Count - 1].value;
                 FilterHandler.SetFilter(command, resourceModel, adkDataStructure);
             
                 var result = AdkResult.FromADKError(Api.AdkFirst(adkDataStructure));

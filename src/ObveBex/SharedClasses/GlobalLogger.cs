@@ -27,18 +27,18 @@ namespace ObveBex.SharedClasses
 
         private static void SetContext(string company, string resource, string method, int? commandId)
         {
-            log4net.GlobalContext.Properties["Company"] = company;
-            log4net.GlobalContext.Properties["Resource"] = resource;
-            log4net.GlobalContext.Properties["Method"] = method;
-            log4net.GlobalContext.Properties["CommandID"] = commandId;
+            log4net.ThreadContext.Properties["Company"] = company;
+            log4net.ThreadContext.Properties["Resource"] = resource;
+            log4net.ThreadContext.Properties["Method"] = method;
+            log4net.ThreadContext.Properties["CommandID"] = commandId;
         }
 
         private static void ClearContext()
         {
-            log4net.GlobalContext.Properties["Company"] = null;
-            log4net.GlobalContext.Properties["Method"] = null;
-            log4net.GlobalContext.Properties["Resource"] = null;
-            log4net.GlobalContext.Properties["CommandID"] = null;
+            log4net.ThreadContext.Properties["Company"] = null;
+            log4net.ThreadContext.Properties["Method"] = null;
+            log4net.ThreadContext.Properties["Resource"] = null;
+            log4net.ThreadContext.Properties["CommandID"] = null;
         }
 
         public static void Info(object message,string company = null,string resource = null,string method = null,int? commandId = null)

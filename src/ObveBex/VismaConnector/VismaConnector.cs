@@ -91,7 +91,7 @@ namespace VismaConnector
             {
                 System.Configuration.Install.ManagedInstallerClass.InstallHelper(new string[] { System.Reflection.Assembly.GetExecutingAssembly().Location });
             }
-            catch { }
+            catch (Exception e) { Console.WriteLine(e.Message); }
         }
         private static void UninstallService()
         {
