@@ -155,6 +155,10 @@ namespace LanvoRo.Views
 
                 VismaUserNameTextBox.IsEnabled = false;
                 VismaPasswordTextBox.IsEnabled = false;
+                CommonFilePathTextBox.IsEnabled = false;
+                CompanyFilePathTextBox.IsEnabled = false;
+                CommonFilePathButton.IsEnabled = false;
+                CommpanyFilePathButton.IsEnabled = false;
             }
         }
         private void SaveButton_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -187,6 +191,10 @@ namespace LanvoRo.Views
 
                     VismaUserNameTextBox.IsEnabled = true;
                     VismaPasswordTextBox.IsEnabled = true;
+                    CommonFilePathTextBox.IsEnabled = true;
+                    CompanyFilePathTextBox.IsEnabled = true;
+                    CommonFilePathButton.IsEnabled = true;
+                    CommpanyFilePathButton.IsEnabled = true;
                     Editsbutton.IsEnabled = true;
 
                     AuthoriseButton.IsEnabled = true;

@@ -109,6 +109,10 @@ namespace LanvoRo.Views
                 ApiKeyTextBox.IsEnabled = true;
                 VismaUserNameTextBox.IsEnabled = true;
                 VismaPasswordTextBox.IsEnabled = true;
+                CommonFilePathTextBox.IsEnabled = true;
+                CompanyFilePathTextBox.IsEnabled = true;
+                CommonFilePathButton.IsEnabled = true;
+                CommpanyFilePathButton.IsEnabled = true;
                 Editsbutton.IsEnabled = true;
                 AuthoriseButton.IsEnabled = true;
                 Editsbutton.IsEnabled = true;
@@ -155,6 +159,7 @@ namespace LanvoRo.Views
                     try
                     {
                         ConfigRepository.UpdateCompany();
+                        ActiveCompany = company.CompanyName;
                         return true;
                     }
                     catch (Exception error)
@@ -274,6 +279,10 @@ namespace LanvoRo.Views
                 LoggedInOK = true;
                 VismaUserNameTextBox.IsEnabled = false;
                 VismaPasswordTextBox.IsEnabled = false;
+                CommonFilePathTextBox.IsEnabled = false;
+                CompanyFilePathTextBox.IsEnabled = false;
+                CommonFilePathButton.IsEnabled = false;
+                CommpanyFilePathButton.IsEnabled = false;
             }
         }
     }

@@ -54,25 +54,28 @@ namespace LanvoRo.Views
         [DllImport("advapi32.dll", EntryPoint = "OpenSCManagerW", ExactSpelling = true, SetLastError = true, CharSet = CharSet.Unicode)]
         public static extern IntPtr OpenSCManager([MarshalAs(UnmanagedType.LPWStr)] string machineName, [MarshalAs(UnmanagedType.LPWStr)] string databaseName, uint dwAccess);
 
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool CloseServiceHandle(IntPtr hSCObject);
+
 
 
 
         AppConfigModel ServiceConfig = new AppConfigModel();
 
-        private void WriteConfiguration()
+        private bool WriteConfiguration()
         {
             if (string.IsNullOrEmpty(UppdateringsIntervallTextBox.Text) ||
                 string.IsNullOrEmpty(WindowsUsernameTextBox.Text) ||
                 string.IsNullOrEmpty(WindowsPasswordTextBox.Password))
             {
                 MessageBox.Show("Vänligen fyll i samtliga fält för att slutföra konfigurationen");
-                return;
+                return false;
             }
 
             if (!int.TryParse(UppdateringsIntervallTextBox.Text, out int syncWaitSeconds))
             {
                 MessageBox.Show("Vänligen ange uppdateringsintervallet i hela sekunder");
-                return;
+                return false;
             }
             ServiceConfig.SyncWaitSeconds = syncWaitSeconds;
             ServiceConfig.WindowsUsername = WindowsUsernameTextBox.Text;
@@ -88,20 +91,23 @@ namespace LanvoRo.Views
             {
                 Trace.WriteLine("Error:" + error);
                 System.Windows.MessageBox.Show(error.ToString());
+                return false;
             }
             ConfigurationManager.RefreshSection("appSettings");
+            return true;
         }
 
         public static bool ChangeServiceAccountInfo(string serviceName, string username, string password)
         {
+            IntPtr sc_handle = IntPtr.Zero, svc_handle = IntPtr.Zero;
             try
             {
-                IntPtr sc_handle = OpenSCManager(null, null, SC_MANAGER_ALL_ACCESS);
+                sc_handle = OpenSCManager(null, null, SC_MANAGER_ALL_ACCESS);
 
                 if (sc_handle == IntPtr.Zero)
                     throw new ExternalException("Open Service Manager Error");
 
-                IntPtr svc_handle = OpenService(sc_handle, serviceName, SERVICE_QUERY_CONFIG | SERVICE_CHANGE_CONFIG);
+                svc_handle = OpenService(sc_handle, serviceName, SERVICE_QUERY_CONFIG | SERVICE_CHANGE_CONFIG);
 
                 if (svc_handle == IntPtr.Zero)
                     throw new ExternalException("Open Service Error");
@@ -136,6 +142,13 @@ namespace LanvoRo.Views
                 Console.WriteLine(e.ToString());
                 MessageBox.Show("Det gick inte att sätta kontot för tjänsten ObveBex: " + e.Message);
                 return false;
+            }
+            finally
+            {
+                if (svc_handle != IntPtr.Zero)
+                    CloseServiceHandle(svc_handle);
+                if (sc_handle != IntPtr.Zero)
+                    CloseServiceHandle(sc_handle);
             }
         }
         void Hide_buttons_and_disable_typing()
@@ -185,7 +198,8 @@ namespace LanvoRo.Views
         {
             if (WindowsCredentialsOK == true)
             {
-                WriteConfiguration();
+                if (!WriteConfiguration())
+                    return;
                 Hide_buttons_and_disable_typing();
             Editsbutton.Content = "Redigera";
             }
@@ -228,8 +242,9 @@ namespace LanvoRo.Views
 
         public void VerifyWindowsCreds(object sender, RoutedEventArgs e)
         {
-            PrincipalContext principalContext = new PrincipalContext(ContextType.Machine);
-            bool isValid = principalContext.ValidateCredentials(WindowsUsernameTextBox.Text, WindowsPasswordTextBox.Password);
+            bool isValid;
+            using (PrincipalContext principalContext = new PrincipalContext(ContextType.Machine))
+                isValid = principalContext.ValidateCredentials(WindowsUsernameTextBox.Text, WindowsPasswordTextBox.Password);
             if (isValid)
             {
                 Trace.WriteLine("Windows användarnamn o lösenord är ok");
